@@ -52,10 +52,10 @@ public class Wuping : MonoBehaviour
         // world.
         if (mwp.mwpList.Count < 20)
         {
-            // Battery is not passed along, so the saved copy keeps battery at zero.
             Ewuping wp = new Ewuping(wps, wpName, useStr);
             wp.Worn = worn;
             wp.Bullet = bullet;
+            wp.Battery = battery;
 
             mwp.AddWp(wp);
             Destroy(this.gameObject);
