@@ -6,6 +6,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Xml;
 using UnityEngine;
 
@@ -41,20 +42,26 @@ public class GameSaveManager : MonoBehaviour
     public void SaveByXml()
     {
         PlayerInfo pi = player.GetComponent<PlayerInfo>();
+        Eplayer ep = new Eplayer();
+        ep.savePosition = player.transform.position;
+        ep.saveScale = player.transform.localScale;
+        ep.isFlip = player.GetComponent<PlayerControl>().isFlip;
+        ep.Hp = pi.hp;
+        ep.hungry = pi.hungry;
+        ep.thirsty = pi.thirsty;
+        ep.ackNum = pi.ackNum;
+        ep.IsInjuried = pi.IsInjuried;
+        ep.IsFlashlight = pi.IsFlashlight;
+        ep.roomid_now = pi.roomid_now;
 
-        //玩家: the attributes are named as Eplayer's fields
+        //玩家: an attribute for each of Eplayer's fields
         XmlDocument xml = new XmlDocument();
         XmlElement root = xml.CreateElement("save");
-        root.SetAttribute("savePosition", V3Str(player.transform.position));
-        root.SetAttribute("saveScale", V3Str(player.transform.localScale));
-        root.SetAttribute("isFlip", player.GetComponent<PlayerControl>().isFlip.ToString());
-        root.SetAttribute("Hp", pi.hp.ToString());
-        root.SetAttribute("hungry", pi.hungry.ToString());
-        root.SetAttribute("thirsty", pi.thirsty.ToString());
-        root.SetAttribute("ackNum", pi.ackNum.ToString());
-        root.SetAttribute("IsInjuried", pi.IsInjuried.ToString());
-        root.SetAttribute("IsFlashlight", pi.IsFlashlight.ToString());
-        root.SetAttribute("roomid_now", pi.roomid_now.ToString());
+        foreach (FieldInfo f in typeof(Eplayer).GetFields())
+        {
+            object v = f.GetValue(ep);
+            root.SetAttribute(f.Name, v is Vector3 ? V3Str((Vector3)v) : v.ToString());
+        }
         xml.AppendChild(root);
         xml.Save(file_playerPath);
 
@@ -135,17 +142,23 @@ public class GameSaveManager : MonoBehaviour
         PlayerInfo pi = player.GetComponent<PlayerInfo>();
         PlayerControl pc = player.GetComponent<PlayerControl>();
         XmlElement root = LoadRoot(file_playerPath);
-        pi.hp = int.Parse(root.GetAttribute("Hp"));
-        pi.hungry = int.Parse(root.GetAttribute("hungry"));
-        pi.thirsty = int.Parse(root.GetAttribute("thirsty"));
-        pi.IsInjuried = bool.Parse(root.GetAttribute("IsInjuried"));
-        pi.roomid_now = int.Parse(root.GetAttribute("roomid_now"));
-        player.transform.position = InsertWp.V3Parse(root.GetAttribute("savePosition"));
-        player.transform.localScale = InsertWp.V3Parse(root.GetAttribute("saveScale"));
-        pc.isFlip = bool.Parse(root.GetAttribute("isFlip"));
+        Eplayer ep = new Eplayer();
+        foreach (FieldInfo f in typeof(Eplayer).GetFields())
+        {
+            string v = root.GetAttribute(f.Name);
+            f.SetValue(ep, f.FieldType == typeof(Vector3) ? InsertWp.V3Parse(v) : System.Convert.ChangeType(v, f.FieldType));
+        }
+        pi.hp = ep.Hp;
+        pi.hungry = ep.hungry;
+        pi.thirsty = ep.thirsty;
+        pi.IsInjuried = ep.IsInjuried;
+        pi.roomid_now = ep.roomid_now;
+        player.transform.position = ep.savePosition;
+        player.transform.localScale = ep.saveScale;
+        pc.isFlip = ep.isFlip;
         // ackNum is left for SetWuQi, which stows the weapon of the old value first.
-        pc.SetWuQi(int.Parse(root.GetAttribute("ackNum")));
-        if (bool.Parse(root.GetAttribute("IsFlashlight")))
+        pc.SetWuQi(ep.ackNum);
+        if (ep.IsFlashlight)
         {
             pc.SetFlashlight(true);
         }
