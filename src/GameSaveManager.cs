@@ -125,6 +125,16 @@ public class GameSaveManager : MonoBehaviour
                         e.SetAttribute("isOpen", ms.isOpen.ToString());
                         e.SetAttribute("passWord", ms.passWord.ToString());
                     }
+                    InsertWp iw = obj.GetComponentInChildren<InsertWp>(true);
+                    if (iw != null && iw.isInsert)
+                    {
+                        List<string> items = new List<string>();
+                        for (int k = 0; k < iw.transform.childCount; k++)
+                        {
+                            items.Add(iw.transform.GetChild(k).gameObject.name);
+                        }
+                        e.SetAttribute("insert", string.Join(",", items));
+                    }
                     re.AppendChild(e);
                 }
             }
@@ -198,9 +208,11 @@ public class GameSaveManager : MonoBehaviour
             {
                 string n = e.GetAttribute("name");
                 Transform t = olds.Find(o => o.gameObject.name == n);
-                if (t == null && e.HasAttribute("wps"))
+                // One made in play, such as wpl4(Clone) or ci(Clone), is made again from its prefab.
+                Object prefab = Resources.Load("Wp/" + n.Replace("(Clone)", ""));
+                if (t == null && prefab != null)
                 {
-                    GameObject obj = Instantiate(Resources.Load("Wp/wp" + e.GetAttribute("wps")), room) as GameObject;
+                    GameObject obj = Instantiate(prefab, room) as GameObject;
                     obj.name = n;
                     t = obj.transform;
                 }
@@ -222,6 +234,25 @@ public class GameSaveManager : MonoBehaviour
                         ms.passWord = int.Parse(e.GetAttribute("passWord"));
                         // A password of 0 means unlocked, as in Mswitch.pdIsUnlock.
                         ms.canOpen = ms.passWord == 0;
+                    }
+                    InsertWp iw = t.gameObject.GetComponentInChildren<InsertWp>(true);
+                    if (iw != null && e.HasAttribute("insert"))
+                    {
+                        // In a room not shown yet its Start has not placed the items: place them
+                        // now, and keep its Start from placing them again.
+                        if (!iw.isInsert)
+                        {
+                            iw.InsWp();
+                            iw.enabled = false;
+                        }
+                        List<string> items = new List<string>(e.GetAttribute("insert").Split(','));
+                        for (int k = 0; k < iw.transform.childCount; k++)
+                        {
+                            if (!items.Remove(iw.transform.GetChild(k).gameObject.name))
+                            {
+                                Destroy(iw.transform.GetChild(k).gameObject);
+                            }
+                        }
                     }
                 }
             }

@@ -169,6 +169,19 @@ namespace UnityEngine
             return default(T);
         }
 
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T found = GetComponent<T>();
+            foreach (Transform c in t.children)
+            {
+                if (found == null && (includeInactive || c.go.activeInHierarchy))
+                {
+                    found = c.go.GetComponentInChildren<T>(includeInactive);
+                }
+            }
+            return found;
+        }
+
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));

@@ -149,6 +149,41 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void Continue_RemakesLadder_CupboardKeepsWhatWasLeft()
+    {
+        // A cupboard made before mmp, as the scene's other objects are.
+        Action room1 = Host.Scenes["Room1Scene"];
+        Host.Scenes["Room1Scene"] = delegate
+        {
+            GameObject gz = new GameObject("guizi");
+            InsertWp ins = new GameObject("wplist").AddComponent<InsertWp>();
+            ins.transform.SetParent(gz.transform);
+            ins.wpsList = new List<string> { "0", "2" };
+            ins.isGuizi = true;
+            room1();
+            gz.transform.SetParent(GameObject.Find("Room1").transform);
+        };
+        Load("Room1Scene");
+        for (int i = 0; i < 6; i++)
+        {
+            Bag.AddWp(new Ewuping("1", "木块", ""));
+        }
+        Click("Canvas/group_make/bt_make");
+        Click("Canvas/group_make/makelist/makeladder/bt_m");
+        Vector3 at = Find("RoomList/Room1/wpl4(Clone)").transform.position;
+        Assert.True(Get<Wuping>("RoomList/Room1/guizi/wplist/wp0(Clone)").pickUpWp());
+        Host.Run(1);
+        SaveAndExit();
+        Continue();
+        Assert.Equal(at, Find("RoomList/Room1/wpl4(Clone)").transform.position);
+        Assert.Equal(0, Bag.HasWpNum("1"));
+        Assert.Equal(new[] { "0" }, Bag.mwpList.ConvertAll(w => w.Wps));
+        Transform items = Find("RoomList/Room1/guizi/wplist").transform;
+        Assert.Equal(1, items.childCount);
+        Assert.Equal("wp2(Clone)", items.GetChild(0).name);
+    }
+
+    [Fact]
     public void Job04_GroupPageAndQuit()
     {
         Load("MainScene");
