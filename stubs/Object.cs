@@ -28,11 +28,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !Dead(o);
-        }
-
         public override bool Equals(object other)
         {
             return other is Object o ? this == o : other == null && destroyed;
@@ -81,11 +76,6 @@ namespace UnityEngine
         {
             return go.GetComponent<T>();
         }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            go.SendMessage(methodName, value);
-        }
     }
 
     public class Behaviour : Component
@@ -118,10 +108,6 @@ namespace UnityEngine
         public bool activeInHierarchy
         {
             get { return active && !destroyed && !template && (t.parentT == null || t.parentT.go.activeInHierarchy); }
-        }
-
-        public GameObject() : this("New Game Object")
-        {
         }
 
         public GameObject(string name)
@@ -230,7 +216,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentT; }
-            set { SetParent(value); }
         }
 
         public void SetParent(Transform p)
