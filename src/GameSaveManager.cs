@@ -6,7 +6,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Xml;
 using UnityEngine;
 
@@ -54,14 +53,19 @@ public class GameSaveManager : MonoBehaviour
         ep.IsFlashlight = pi.IsFlashlight;
         ep.roomid_now = pi.roomid_now;
 
-        //玩家: an attribute for each of Eplayer's fields
+        //玩家
         XmlDocument xml = new XmlDocument();
         XmlElement root = xml.CreateElement("save");
-        foreach (FieldInfo f in typeof(Eplayer).GetFields())
-        {
-            object v = f.GetValue(ep);
-            root.SetAttribute(f.Name, v is Vector3 ? V3Str((Vector3)v) : v.ToString());
-        }
+        root.SetAttribute("savePosition", V3Str(ep.savePosition));
+        root.SetAttribute("saveScale", V3Str(ep.saveScale));
+        root.SetAttribute("isFlip", ep.isFlip.ToString());
+        root.SetAttribute("Hp", ep.Hp.ToString());
+        root.SetAttribute("hungry", ep.hungry.ToString());
+        root.SetAttribute("thirsty", ep.thirsty.ToString());
+        root.SetAttribute("ackNum", ep.ackNum.ToString());
+        root.SetAttribute("IsInjuried", ep.IsInjuried.ToString());
+        root.SetAttribute("IsFlashlight", ep.IsFlashlight.ToString());
+        root.SetAttribute("roomid_now", ep.roomid_now.ToString());
         xml.AppendChild(root);
         xml.Save(file_playerPath);
 
@@ -153,11 +157,16 @@ public class GameSaveManager : MonoBehaviour
         PlayerControl pc = player.GetComponent<PlayerControl>();
         XmlElement root = LoadRoot(file_playerPath);
         Eplayer ep = new Eplayer();
-        foreach (FieldInfo f in typeof(Eplayer).GetFields())
-        {
-            string v = root.GetAttribute(f.Name);
-            f.SetValue(ep, f.FieldType == typeof(Vector3) ? InsertWp.V3Parse(v) : System.Convert.ChangeType(v, f.FieldType));
-        }
+        ep.savePosition = InsertWp.V3Parse(root.GetAttribute("savePosition"));
+        ep.saveScale = InsertWp.V3Parse(root.GetAttribute("saveScale"));
+        ep.isFlip = bool.Parse(root.GetAttribute("isFlip"));
+        ep.Hp = int.Parse(root.GetAttribute("Hp"));
+        ep.hungry = int.Parse(root.GetAttribute("hungry"));
+        ep.thirsty = int.Parse(root.GetAttribute("thirsty"));
+        ep.ackNum = int.Parse(root.GetAttribute("ackNum"));
+        ep.IsInjuried = bool.Parse(root.GetAttribute("IsInjuried"));
+        ep.IsFlashlight = bool.Parse(root.GetAttribute("IsFlashlight"));
+        ep.roomid_now = int.Parse(root.GetAttribute("roomid_now"));
         pi.hp = ep.Hp;
         pi.hungry = ep.hungry;
         pi.thirsty = ep.thirsty;
@@ -173,7 +182,8 @@ public class GameSaveManager : MonoBehaviour
             pc.SetFlashlight(true);
         }
 
-        // The bag is restored after the weapon, so that nothing SetWuQi stows is kept.
+        //背包
+        // Restored after the weapon, so that nothing SetWuQi stows is kept.
         root = LoadRoot(file_mwpPath);
         mwp.mwpList.Clear();
         mwp.mkeyList.Clear();
