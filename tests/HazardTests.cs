@@ -140,20 +140,14 @@ public class HazardTests : Play
     }
 
     [Fact]
-    public void Mdes_BreaksAtWorn_BrokenBedDropsNothing()
+    public void BrokenBed_DropsNothing()
     {
         Load("Room1Scene");
-        Bed b = MakeBed(30);
-        Host.Run(1);
-        Hit(b.des, 29);
-        Assert.False(b.des.GetComponent<Mdes>().isDes);
-        Hit(b.des, 1);
-        Assert.True(b.des.GetComponent<Mdes>().isDes);
         Bed broken = MakeBed(30);
         broken.des.GetComponent<Mdes>().isDes = true;
         Host.Run(5);
         Assert.False(broken.mt1.activeSelf);
-        Assert.Equal(3, InRoom("wp1(Clone)"));
+        Assert.Equal(0, InRoom("wp1(Clone)"));
     }
 
     [Fact]

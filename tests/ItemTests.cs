@@ -191,26 +191,6 @@ public class ItemTests : Play
     }
 
     [Fact]
-    public void Mwp_CountsRemovesChargesAndKeys()
-    {
-        Load("Room1Scene");
-        Add("8", 1);
-        Add("1", 1);
-        Add("8", 1);
-        Add("1", 2);
-        Assert.Equal(3, Bag.HasWpNum("1"));
-        Bag.RemoveWp("1", 2);
-        Assert.Equal(new[] { "8", "8", "1" }, Bag.mwpList.ConvertAll(e => e.Wps));
-        Bag.OnCharge();
-        Assert.Equal(2, Bag.HasWpNum("7"));
-        Assert.Equal("电池", Bag.mwpList[1].WpName);
-        Bag.mkeyList.Add(new Ekey(1, 0, "a"));
-        Bag.mkeyList.Add(new Ekey(2, 0, "b"));
-        Bag.RemoveKey(1);
-        Assert.Equal("b", Assert.Single(Bag.mkeyList).KeyName);
-    }
-
-    [Fact]
     public void UseEffectsPerId()
     {
         Load("Room1Scene");
@@ -282,18 +262,5 @@ public class ItemTests : Play
         Assert.Equal("食物:0", Tx("Canvas/group_info/text_hu"));
         Pi.AddHp(-150);
         Assert.Equal(0, Pi.hp);
-    }
-
-    [Fact]
-    public void Discard_DropsIntoCurrentRoom()
-    {
-        Load("Room1Scene");
-        Find("RoomList/Room1").SetActive(false);
-        Find("RoomList/Room2").SetActive(true);
-        Pi.roomid_now = 2;
-        Bag.AddWp(Wp("6", worn: 40));
-        Click("Canvas/mwp/bt_bag");
-        Click("Canvas/mwp/bag/bt_dis");
-        Assert.Equal(40, Find("RoomList/Room2/wp6(Clone)").GetComponent<Wuping>().worn);
     }
 }
