@@ -218,13 +218,16 @@ public class GameSaveManager : MonoBehaviour
             {
                 string n = e.GetAttribute("name");
                 Transform t = olds.Find(o => o.gameObject.name == n);
-                // One made in play, such as wpl4(Clone) or ci(Clone), is made again from its prefab.
-                Object prefab = Resources.Load("Wp/" + n.Replace("(Clone)", ""));
-                if (t == null && prefab != null)
+                if (t == null)
                 {
-                    GameObject obj = Instantiate(prefab, room) as GameObject;
-                    obj.name = n;
-                    t = obj.transform;
+                    // One made in play, such as wpl4(Clone) or ci(Clone), is made again from its prefab.
+                    Object prefab = Resources.Load("Wp/" + n.Replace("(Clone)", ""));
+                    if (prefab != null)
+                    {
+                        GameObject obj = Instantiate(prefab, room) as GameObject;
+                        obj.name = n;
+                        t = obj.transform;
+                    }
                 }
                 if (t != null)
                 {
