@@ -113,6 +113,7 @@ public class GameSaveManager : MonoBehaviour
                     e.SetAttribute("name", obj.name);
                     e.SetAttribute("active", obj.activeSelf.ToString());
                     e.SetAttribute("position", V3Str(obj.transform.position));
+                    e.SetAttribute("scale", V3Str(obj.transform.localScale));
                     Wuping wp = obj.GetComponent<Wuping>();
                     if (wp != null)
                     {
@@ -234,6 +235,7 @@ public class GameSaveManager : MonoBehaviour
                     olds.Remove(t);
                     t.gameObject.SetActive(bool.Parse(e.GetAttribute("active")));
                     t.position = InsertWp.V3Parse(e.GetAttribute("position"));
+                    t.localScale = InsertWp.V3Parse(e.GetAttribute("scale"));
                     Wuping wp = t.GetComponent<Wuping>();
                     if (wp != null)
                     {

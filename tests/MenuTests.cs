@@ -168,6 +168,10 @@ public class MenuTests : Play
         {
             Bag.AddWp(new Ewuping("1", "木块", ""));
         }
+        Host.Run(1);
+        Host.Press(Find("Canvas/bt_right"));
+        Host.Run(1);
+        Host.Release(Find("Canvas/bt_right"));
         Click("Canvas/group_make/bt_make");
         Click("Canvas/group_make/makelist/makeladder/bt_m");
         Vector3 at = Find("RoomList/Room1/wpl4(Clone)").transform.position;
@@ -176,6 +180,7 @@ public class MenuTests : Play
         SaveAndExit();
         Continue();
         Assert.Equal(at, Find("RoomList/Room1/wpl4(Clone)").transform.position);
+        Assert.Equal(-1f, Find("RoomList/Room1/wpl4(Clone)").transform.localScale.x);
         Assert.Equal(0, Bag.HasWpNum("1"));
         Assert.Equal(new[] { "0" }, Bag.mwpList.ConvertAll(w => w.Wps));
         Transform items = Find("RoomList/Room1/guizi/wplist").transform;
