@@ -31,8 +31,6 @@ public class ControlSystem5 : MonoBehaviour
     private bool isUpBucket;
 
     int angle = -45;
-    private float distance;
-    private float distance2;
     private float shakeTime;
 
     void Start()
@@ -95,9 +93,10 @@ public class ControlSystem5 : MonoBehaviour
 
     IEnumerator YdQs(int s, bool f)
     {
-        distance = 0;
         // This moves 4.5 × s units at 10 units per second. A gate held by its own Mset stays in
-        // place, but the distance still counts up.
+        // place, but the distance still counts up. Each move counts its own distance, so a lever
+        // press during another move runs in full beside it.
+        float distance = 0;
         while (distance < 4.5f * s)
         {
             yield return new WaitForFixedUpdate();
@@ -132,10 +131,9 @@ public class ControlSystem5 : MonoBehaviour
 
     IEnumerator YdBucket(int s, bool f)
     {
-        distance2 = 0;
-        // The start position is saved so the end can be snapped to exactly 1.33 × s units from it,
-        // removing per-step overshoot.
-        Vector3 v3 = bucket.transform.position;
+        // Each move counts its own distance and takes back only its own overshoot at the end, so
+        // a move that starts while another runs adds to it.
+        float distance2 = 0;
         while (distance2 < 1.33f * s)
         {
             yield return new WaitForFixedUpdate();
@@ -154,11 +152,11 @@ public class ControlSystem5 : MonoBehaviour
 
         if (f)
         {
-            bucket.transform.position = v3 + new Vector3(0, 1.33f * s, 0);
+            bucket.transform.position = bucket.transform.position - new Vector3(0, distance2 - 1.33f * s, 0);
         }
         else
         {
-            bucket.transform.position = v3 - new Vector3(0, 1.33f * s, 0);
+            bucket.transform.position = bucket.transform.position + new Vector3(0, distance2 - 1.33f * s, 0);
         }
     }
 

@@ -314,6 +314,12 @@ public class HazardTests : Play
         Host.Touch(Player, cs.co1);
         Host.Run(2);
         Click(OpButton());
+        Wait(0.5f);
+        Click(OpButton());
+        Wait(1);
+        Near(y, cs.qs1.transform.position.y);
+        Near(0, cs.bucket.transform.position.y);
+        Click(OpButton());
         Wait(1);
         Near(y - 4.5f, cs.qs1.transform.position.y);
         Near(6.65f, cs.bucket.transform.position.y);
