@@ -5,6 +5,7 @@
  * least as many entries as wpsList.
  */
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class InsertWp : MonoBehaviour
@@ -46,10 +47,12 @@ public class InsertWp : MonoBehaviour
     public static Vector3 V3Parse(string s)
     {
         // Expects text like (0.5, -1, 0): the parentheses are stripped, the rest is split on
-        // commas, and each part goes through float.Parse, which accepts the leading spaces.
+        // commas, and each part goes through float.Parse with a dot as the decimal point, which
+        // accepts the leading spaces.
         s = s.Replace("(", "").Replace(")", "");
         string[] sArray = s.Split(',');
-        return new Vector3(float.Parse(sArray[0]), float.Parse(sArray[1]), float.Parse(sArray[2]));
+        CultureInfo c = CultureInfo.InvariantCulture;
+        return new Vector3(float.Parse(sArray[0], c), float.Parse(sArray[1], c), float.Parse(sArray[2], c));
     }
 
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -107,12 +108,22 @@ public class MenuTests : Play
         Load("MainScene");
         Assert.False(Find("start/bt_continue").activeSelf);
         Load("Room1Scene");
-        Player.transform.position = new Vector3(4, 1, 0);
+        Player.transform.position = new Vector3(4.5f, 1, 0);
         SaveAndExit();
         Assert.True(Find("start/bt_continue").activeSelf);
-        Continue();
+        // On a device whose decimal separator is a comma.
+        CultureInfo was = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Continue();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = was;
+        }
         Assert.Equal("Room1Scene", Host.Scene);
-        Assert.Equal(new Vector3(4, 1, 0), Player.transform.position);
+        Assert.Equal(new Vector3(4.5f, 1, 0), Player.transform.position);
     }
 
     [Fact]
