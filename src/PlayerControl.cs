@@ -96,8 +96,10 @@ public class PlayerControl : MonoBehaviour
         EventTriggerListener.Get(bt_up).onUp = OnMoveUp;
 
         // Applies the stored weapon index so that the weapon objects, the equip button and the
-        // animator parameter match ackNum at start.
-        SetWuQi(pinfo.ackNum);
+        // animator parameter match ackNum at start. Nothing is held yet, so nothing is stowed.
+        int w = pinfo.ackNum;
+        pinfo.ackNum = 0;
+        SetWuQi(w);
     }
 
     void Update()

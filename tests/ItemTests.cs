@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -234,6 +235,13 @@ public class ItemTests : Play
         Use(Wp("6"));
         Use(Wp("3"));
         Assert.Equal(1, Bag.HasWpNum("6"));
+
+        SceneManager.LoadScene("Room1Scene");
+        Pi.ackNum = 2;
+        Host.Run(1);
+        Assert.True(Pc.wq2.activeSelf);
+        Assert.NotNull(Find("Canvas/group_zb/bt_gun(Clone)"));
+        Assert.Empty(Bag.mwpList);
     }
 
     [Fact]
