@@ -182,6 +182,10 @@ public class Niuniu : MonoBehaviour
         {
             // Switching off stops the trap right away, even while the spin is still turning back
             // toward 0.
+            if (isSwitch)
+            {
+                rb.velocity = new Vector2(0, rb.velocity.y);
+            }
             isSwitch = false;
             spin.transform.position = new Vector3(12, 3.75f, 0);
             if (spin.transform.eulerAngles.z > 10)

@@ -373,6 +373,11 @@ public class HazardTests : Play
         Host.Run(2);
         Assert.True(nn.lamp.activeSelf);
         Assert.Equal(-18f, nn.GetComponent<Rigidbody2D>().velocity.x, 3);
+        Click(OpButton());
+        Host.Run(2);
+        Assert.Equal(0f, nn.GetComponent<Rigidbody2D>().velocity.x);
+        Click(OpButton());
+        Wait(3);
         Host.Touch(nn.transform.GetChild(0).gameObject, Player);
         Host.Run(2);
         Assert.Equal(90, Pi.hp);
