@@ -18,8 +18,8 @@ public class Sofa : MonoBehaviour
         if (collision.gameObject.tag == "Player")
         {
             usb.SetNiuText();
-            // Turning the component off stops any further collision messages from reaching it, so
-            // the text is shown only once.
+            // Collision messages still reach a disabled component; SetNiuText's own flag keeps the
+            // text to the first touch.
             this.enabled = false;
         }
     }
