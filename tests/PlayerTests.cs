@@ -169,6 +169,7 @@ public class PlayerTests : Play
     public void Job11_SearchAndPickUp()
     {
         Load("Room1Scene");
+        Get<Wuping>("RoomList/Room1/wp0").battery = 30;
         Transform content = Search(1.2f, "key", "wp0");
         Assert.True(Pc.isSearching);
         Assert.Equal(1, content.childCount);
@@ -180,6 +181,7 @@ public class PlayerTests : Play
         Click(content.GetChild(0).Find("bt_sq").gameObject);
         Assert.Equal(0, content.childCount);
         Assert.Equal("0", Assert.Single(Bag.mwpList).Wps);
+        Assert.Equal(30, Bag.mwpList[0].Battery);
         Assert.Equal(1234, Assert.Single(Bag.mkeyList).PassWord);
         Assert.Null(Find("RoomList/Room1/wp0"));
         Assert.Null(Find("RoomList/Room1/key"));
