@@ -76,7 +76,7 @@ public class Backpack : MonoBehaviour
                 // The pickup is parented to the room named Room plus roomid_now and loaded from
                 // Wp/wp plus the item id, so a prefab must exist for every id that can be dropped.
                 GameObject room = GameObject.Find("RoomList").transform.Find("Room" + pi.roomid_now).gameObject;
-                GameObject wp = Instantiate(Resources.Load<GameObject>("Wp/wp" + mwp.mwpList[index].Wps), room.transform) as GameObject;
+                GameObject wp = Instantiate(Resources.Load<GameObject>("Wp/wp" + mwp.mwpList[index].Wps), room.transform);
                 wp.transform.position = player.transform.position;
                 // A random push of -8 to 8 sideways and 18 to 22 upward tosses it out, and SetInfo
                 // copies wear, bullets and battery onto the pickup.
@@ -111,7 +111,7 @@ public class Backpack : MonoBehaviour
         }
         for (int i = 0; i < mwp.mwpList.Count; i++)
         {
-            GameObject wp = Instantiate(Resources.Load<GameObject>("UI/wpitem2"), content.transform) as GameObject;
+            GameObject wp = Instantiate(Resources.Load<GameObject>("UI/wpitem2"), content.transform);
             // The icon comes from sprites at the parsed id, so sprites needs an entry for every
             // id; for example, id "10" needs at least 11 entries. Item "8" is drawn greyed.
             wp.transform.Find("tp").GetComponent<Image>().sprite = sprites[int.Parse(mwp.mwpList[i].Wps)];

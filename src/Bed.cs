@@ -37,7 +37,7 @@ public class Bed : MonoBehaviour
             {
                 addWoods(3);
             }
-            gameObject.GetComponent<Bed>().enabled = false;
+            enabled = false;
         }
         else
         {

@@ -66,7 +66,7 @@ public class Uflight : MonoBehaviour
         // to one decimal place.
         if (open)
         {
-            tt.text = "电量:" + pc.fl.GetComponent<Flashlight>().battery.ToString("f1"); ;
+            tt.text = "电量:" + pc.fl.GetComponent<Flashlight>().battery.ToString("f1");
         }
     }
 }

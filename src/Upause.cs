@@ -38,11 +38,11 @@ public class Upause : MonoBehaviour
             //判定广告
             if (Advertisement.IsReady())
             {
-                t_save.text = "保存并退出并看广告".ToString();
+                t_save.text = "保存并退出并看广告";
             }
             else
             {
-                t_save.text = "保存并退出".ToString();
+                t_save.text = "保存并退出";
             }
         });
 
