@@ -106,8 +106,6 @@ public class Niuniu : MonoBehaviour
                     sofa.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
                     rb.bodyType = RigidbodyType2D.Static;
 
-                    // This sets velocity from a per-step constant. For example, -900 × 0.02 gives
-                    // -18 units per second at the default fixed step.
                     this.transform.position = new Vector3(sofa.transform.position.x + 2.5f, sofa.transform.position.y + 1.8f, 0f);
                     this.transform.eulerAngles = new Vector3(0, 0, 45);
 

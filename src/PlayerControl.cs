@@ -471,9 +471,9 @@ public class PlayerControl : MonoBehaviour
             wq2.SetActive(true);
             Instantiate(Resources.Load<GameObject>("UI/bt_gun"), group_zb.transform);
         }
-            
-            // ackNum is updated last because the stow checks above must see the old value.
-            pinfo.ackNum = w;
+
+        // ackNum is updated last because the stow checks above must see the old value.
+        pinfo.ackNum = w;
         animator.SetInteger("ackNum", pinfo.ackNum);
     }
 
