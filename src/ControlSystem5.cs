@@ -133,30 +133,30 @@ public class ControlSystem5 : MonoBehaviour
     {
         // Each move counts its own distance and takes back only its own overshoot at the end, so
         // a move that starts while another runs adds to it.
-        float distance2 = 0;
-        while (distance2 < 1.33f * s)
+        float distance = 0;
+        while (distance < 1.33f * s)
         {
             yield return new WaitForFixedUpdate();
 
             if (f)
             {
                 bucket.transform.Translate(Vector3.up * Time.fixedDeltaTime * 10);
-                distance2 += Time.fixedDeltaTime * 10;
+                distance += Time.fixedDeltaTime * 10;
             }
             else
             {
                 bucket.transform.Translate(Vector3.down * Time.fixedDeltaTime * 10);
-                distance2 += Time.fixedDeltaTime * 10;
+                distance += Time.fixedDeltaTime * 10;
             }
         }
 
         if (f)
         {
-            bucket.transform.position = bucket.transform.position - new Vector3(0, distance2 - 1.33f * s, 0);
+            bucket.transform.position = bucket.transform.position - new Vector3(0, distance - 1.33f * s, 0);
         }
         else
         {
-            bucket.transform.position = bucket.transform.position + new Vector3(0, distance2 - 1.33f * s, 0);
+            bucket.transform.position = bucket.transform.position + new Vector3(0, distance - 1.33f * s, 0);
         }
     }
 

@@ -328,7 +328,7 @@ public class PlayerControl : MonoBehaviour
         if (isSearching)
         {
             if (msea.isSea)
-            seaTime += Time.fixedDeltaTime;
+                seaTime += Time.fixedDeltaTime;
             if(msea.wpList.Count + msea.keyList.Count > 0)
             {
                 // Example: two items plus one key with searchTime 0.5 calls seaItems after 1.5 s,

@@ -99,7 +99,7 @@ public class PlayerInfo : MonoBehaviour
             {
                 AddHp(1);
             }
-        time4 = 0;
+            time4 = 0;
         }
         else
         {
