@@ -195,8 +195,7 @@ public class ControlSystem5 : MonoBehaviour
                 }
             }
             isCoing = true;
-            // The button is removed after one press; PdResh-style polling in OnDownQs adds it
-            // again once isCoing is cleared.
+            // The button is removed after one press; OnDownQs adds it again once isCoing is cleared.
             Destroy(bt_cs);
         });
     }
